@@ -88,9 +88,9 @@ namespace PribeVex.Net.Atom
 			}
 			// The attribute name here must stay the same as the one PrepareXML writes, or a saved
 			// category will not read back.
-			if(Node.Attributes["sheme"] != null)
+			if(Node.Attributes["scheme"] != null)
 			{
-				Sheme = Node.Attributes["sheme"].InnerText;
+				Sheme = Node.Attributes["scheme"].InnerText;
 			}
 			if(Node.Attributes["term"] != null)
 			{
@@ -124,7 +124,7 @@ namespace PribeVex.Net.Atom
 			}
 			if(!Sheme.Equals(""))
 			{
-				att = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "sheme","");
+				att = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "scheme","");
 				att.InnerText = Sheme;
 				nd.Attributes.Append(att);
 			}

@@ -199,7 +199,7 @@ namespace PribeVex.Net.RSS
                                 else if ( chNode.InnerText.IndexOf("T")!=-1 || chNode.InnerText.IndexOf("Z")!=-1)
                                     Head.DateCreated=DateTime.Parse(chNode.InnerText.Replace("T"," ").Replace("Z"," ").Trim());
                                 else if ( chNode.InnerText.IndexOf("-")!=-1)
-                                    Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").AddHours(-Int32.Parse(chNode.InnerText.Split('-')[1].Replace("0","")));
+                                    Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(chNode.InnerText.Split('-')[1].Replace("0","")));
                                 else
                                    Head.DateCreated=DateTime.Parse(chNode.InnerText);
                             }
@@ -218,7 +218,7 @@ namespace PribeVex.Net.RSS
                                 else if ( chNode.InnerText.IndexOf("T")!=-1 || chNode.InnerText.IndexOf("Z")!=-1)
                                     Head.DateModified=DateTime.Parse(chNode.InnerText.Replace("T"," ").Replace("Z"," ").Trim());
                                 else if ( chNode.InnerText.IndexOf("-")!=-1)
-                                    Head.DateModified=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").AddHours(-Int32.Parse(chNode.InnerText.Split('-')[1].Replace("0","")));
+                                    Head.DateModified=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(chNode.InnerText.Split('-')[1].Replace("0","")));
                                 else
                                     Head.DateModified=DateTime.Parse(chNode.InnerText);
                             }
@@ -393,10 +393,10 @@ namespace PribeVex.Net.RSS
                 opmlNode.InnerText=Head.DateModified.ToString();
                 rootNode.AppendChild(opmlNode);
             }
-            doc.AppendChild(rootNode);
+            doc["opml"].AppendChild(rootNode);
             rootNode=doc.CreateNode(System.Xml.XmlNodeType.Element,"body","");
             PrepareOutlines(rootNode,Body,doc);
-            doc.AppendChild(rootNode);
+            doc["opml"].AppendChild(rootNode);
             return(doc);
         }
         

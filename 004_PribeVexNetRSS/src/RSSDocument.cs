@@ -183,23 +183,23 @@ namespace PribeVex.Net.RSS
         node.AppendChild(subnode);
         root.AppendChild(node);
       }
-      // TextInput.Name decides whether the block is written. Its fields go out as attributes here,
-      // but ParseChannel reads them back from child elements.
+      // TextInput.Name decides whether the block is written. Its fields go out as child elements,
+      // as ParseChannel reads them back.
       if (!(Channel.TextInput.Name.Equals("")))
       {
         node = doc.CreateNode(XmlNodeType.Element, "textInput", "");
-        XmlAttribute attr = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "description", "");
-        attr.InnerText = Channel.TextInput.Description;
-        node.Attributes.Append(attr);
-        attr = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "link", "");
-        attr.InnerText = Channel.TextInput.Link;
-        node.Attributes.Append(attr);
-        attr = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "name", "");
-        attr.InnerText = Channel.TextInput.Name;
-        node.Attributes.Append(attr);
-        attr = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "title", "");
-        attr.InnerText = Channel.TextInput.Title;
-        node.Attributes.Append(attr);
+        XmlNode subnode = doc.CreateNode(XmlNodeType.Element, "description", "");
+        subnode.InnerText = Channel.TextInput.Description;
+        node.AppendChild(subnode);
+        subnode = doc.CreateNode(XmlNodeType.Element, "link", "");
+        subnode.InnerText = Channel.TextInput.Link;
+        node.AppendChild(subnode);
+        subnode = doc.CreateNode(XmlNodeType.Element, "name", "");
+        subnode.InnerText = Channel.TextInput.Name;
+        node.AppendChild(subnode);
+        subnode = doc.CreateNode(XmlNodeType.Element, "title", "");
+        subnode.InnerText = Channel.TextInput.Title;
+        node.AppendChild(subnode);
         root.AppendChild(node);
       }
       // The Count guard has no effect on the result, since the loop body would not run for an
@@ -361,7 +361,7 @@ namespace PribeVex.Net.RSS
           else if (Node.InnerText.IndexOf("-") != -1)
           {
             Channel.PubDate =
-            DateTime.Parse(Node.InnerText.Split('+')[0] + " GMT").AddHours(-Int32.Parse(Node.InnerText.Split('-')[1].Replace("0", "")));
+            DateTime.Parse(Node.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(Node.InnerText.Split('-')[1].Replace("0", "")));
           }
           else
           {
@@ -387,7 +387,7 @@ namespace PribeVex.Net.RSS
           else if (Node.InnerText.IndexOf("-") != -1)
           {
             Channel.LastBuildDate =
-            DateTime.Parse(Node.InnerText.Split('+')[0] + " GMT").AddHours(-Int32.Parse(Node.InnerText.Split('-')[1].Replace("0", "")));
+            DateTime.Parse(Node.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(Node.InnerText.Split('-')[1].Replace("0", "")));
           }
           else
           {
@@ -576,7 +576,7 @@ namespace PribeVex.Net.RSS
                 else  if (node1.InnerText.IndexOf("-") != -1)
                 {
                   itm.PubDate =
-                  DateTime.Parse(node1.InnerText.Split('+')[0] + " GMT").AddHours(-Int32.Parse(node1.InnerText.Split('-')[1].Replace("0", "")));
+                  DateTime.Parse(node1.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(node1.InnerText.Split('-')[1].Replace("0", "")));
                 }
                 else
                 {

@@ -367,9 +367,6 @@ namespace PribeVex.Net.Atom
 				Response.ContentEncoding = System.Text.Encoding.UTF8;
 				Response.Write(sBaseXml + doc.InnerXml);
 				Response.Flush();
-				// Response.End stops the request, so nothing the caller writes after PublishAtom
-				// reaches the client.
-				Response.End();
 			}
 			catch(Exception x)
 			{
@@ -377,6 +374,10 @@ namespace PribeVex.Net.Atom
 				throw new Exception("Can't publish Atom. Error: " + x.Message);
 			}
 			doc = null;
+			// Response.End stops the request, so nothing the caller writes after PublishAtom
+			// reaches the client. It stays outside the try block: under ASP.NET it raises
+			// ThreadAbortException, which the catch would turn into an error page.
+			Response.End();
 
 		}
 

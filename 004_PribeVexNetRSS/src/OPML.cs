@@ -292,9 +292,6 @@ namespace PribeVex.Net.RSS
 			    Response.ContentEncoding = System.Text.Encoding.UTF8;
 			    Response.Write(x + doc.InnerXml);
 			    Response.Flush();
-			    
-			    // Page code after this call does not run.
-			    Response.End();
             }
             catch( Exception zzz)
             {
@@ -302,6 +299,10 @@ namespace PribeVex.Net.RSS
                 throw new Exception("Can't publish OPML. Error: " + zzz.Message);
             }
             doc=null;
+            
+            // Page code after this call does not run. It is outside the try block, since under
+            // ASP.NET it raises ThreadAbortException, which the catch would wrap.
+            Response.End();
         }
         
         /// <summary>

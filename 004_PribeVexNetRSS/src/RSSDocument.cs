@@ -720,9 +720,6 @@ namespace PribeVex.Net.RSS
         Response.ContentEncoding = System.Text.Encoding.UTF8;
         Response.Write(xmlDoc + doc.InnerXml);
         Response.Flush();
-        // Response.End stops the rest of the request. Under ASP.NET it raises
-        // ThreadAbortException, which the catch below wraps.
-        Response.End();
       }
       catch (Exception e)
       {
@@ -730,6 +727,9 @@ namespace PribeVex.Net.RSS
         throw new Exception("Can't publish RSS. Error: " + e.Message);
       }
       doc = null;
+      // Response.End stops the rest of the request. Under ASP.NET it raises
+      // ThreadAbortException, so it is called outside the try block, whose catch would wrap it.
+      Response.End();
     }
   }
 }

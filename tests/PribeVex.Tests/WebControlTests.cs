@@ -59,5 +59,15 @@ namespace PribeVex.Tests
 			string sDeadUrl = "url=" + Uri.EscapeDataString("http://127.0.0.1:" + LocalServer.FreePort() + "/");
 			Assert.Contains("<font color='red'>RSS Container: Can't receive resource data from URL</font>", WebHost.Site.Request("RSSContainer.aspx", sDeadUrl, null));
 		}
+
+		[Fact]
+		public void FeedsArePublishedAloneFromAPage()
+		{
+			Assert.Matches("^<\\?xml version=\"1.0\" encoding=\"utf-8\"\\?>\n<rss version=\"\"><channel><title>Published</title>.*</rss>$",
+				WebHost.Site.Request("Publish.aspx", "format=rss", null));
+			Assert.Matches("^<\\?xml[^>]*>\n<feed><id></id><title>Published</title>.*</feed>$", WebHost.Site.Request("Publish.aspx", "format=atom", null));
+			Assert.Matches("^<\\?xml[^>]*>\n<opml version=\"\"><head><title>Published</title></head><body /></opml>$",
+				WebHost.Site.Request("Publish.aspx", "format=opml", null));
+		}
 	}
 }

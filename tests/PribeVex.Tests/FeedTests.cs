@@ -38,13 +38,27 @@ namespace PribeVex.Tests
 			check(fromString);
 		}
 
-		private static string Publish(Action<HttpResponse> publish, out string sContentType)
+		/// <summary>Saves a loaded feed and reads it back, then publishes it to an HttpResponse and reads that back.</summary>
+		private static void SaveAndPublish<T>(string sFile, Func<T> create, Action<T, string> loadFile, Action<T, string> save,
+			Action<T, HttpResponse> publish, Action<T, string> loadString, string sContentType, string sStart, Action<T> check)
 		{
+			T feed = create();
+			loadFile(feed, Data(sFile));
+			string sSaved = TempFile();
+			save(feed, sSaved);
+			T saved = create();
+			loadFile(saved, sSaved);
+			File.Delete(sSaved);
+			check(saved);
+
 			StringWriter writer = new StringWriter();
 			HttpResponse response = new HttpResponse(writer);
-			publish(response);
-			sContentType = response.ContentType;
-			return writer.ToString();
+			publish(feed, response);
+			Assert.Equal(sContentType, response.ContentType);
+			Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" + sStart, writer.ToString());
+			T published = create();
+			loadString(published, writer.ToString());
+			check(published);
 		}
 
 		private static void CheckRss20(RSSDocument rss)
@@ -139,22 +153,8 @@ namespace PribeVex.Tests
 		[Fact]
 		public void RssDocumentSavesAndPublishes()
 		{
-			RSSDocument rss = new RSSDocument();
-			rss.LoadFile(Data("rss20.xml"));
-			string sFile = TempFile();
-			rss.SaveRSS(sFile);
-			RSSDocument saved = new RSSDocument();
-			saved.LoadFile(sFile);
-			File.Delete(sFile);
-			CheckRss20(saved);
-
-			string sContentType;
-			string sText = Publish(rss.PublishRSS, out sContentType);
-			Assert.Equal("text/xml", sContentType);
-			Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<rss version=\"2.0\"><channel><title>Pribe News</title>", sText);
-			RSSDocument published = new RSSDocument();
-			published.LoadXMLString(sText);
-			CheckRss20(published);
+			SaveAndPublish("rss20.xml", () => new RSSDocument(), (d, s) => d.LoadFile(s), (d, s) => d.SaveRSS(s), (d, r) => d.PublishRSS(r),
+				(d, s) => d.LoadXMLString(s), "text/xml", "<rss version=\"2.0\"><channel><title>Pribe News</title>", CheckRss20);
 		}
 
 		[Fact]
@@ -166,22 +166,8 @@ namespace PribeVex.Tests
 		[Fact]
 		public void AtomFeedSavesAndPublishes()
 		{
-			Feed feed = new Feed();
-			feed.LoadFile(Data("atom.xml"));
-			string sFile = TempFile();
-			feed.SaveAtom(sFile);
-			Feed saved = new Feed();
-			saved.LoadFile(sFile);
-			File.Delete(sFile);
-			CheckAtom(saved);
-
-			string sContentType;
-			string sText = Publish(feed.PublishAtom, out sContentType);
-			Assert.Equal("application/atom+xml", sContentType);
-			Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<feed><id>", sText);
-			Feed published = new Feed();
-			published.LoadXMLString(sText);
-			CheckAtom(published);
+			SaveAndPublish("atom.xml", () => new Feed(), (d, s) => d.LoadFile(s), (d, s) => d.SaveAtom(s), (d, r) => d.PublishAtom(r),
+				(d, s) => d.LoadXMLString(s), "application/atom+xml", "<feed><id>", CheckAtom);
 		}
 
 		[Fact]
@@ -204,22 +190,8 @@ namespace PribeVex.Tests
 		[Fact]
 		public void OpmlDocumentSavesAndPublishes()
 		{
-			OPMLDocument opml = new OPMLDocument();
-			opml.LoadFile(Data("opml.xml"));
-			string sFile = TempFile();
-			opml.SaveOPML(sFile);
-			OPMLDocument saved = new OPMLDocument();
-			saved.LoadFile(sFile);
-			File.Delete(sFile);
-			CheckOpml(saved);
-
-			string sContentType;
-			string sText = Publish(opml.PublishOPML, out sContentType);
-			Assert.Equal("text/xml", sContentType);
-			Assert.StartsWith("<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<opml version=\"1.1\"><head>", sText);
-			OPMLDocument published = new OPMLDocument();
-			published.LoadXMLString(sText);
-			CheckOpml(published);
+			SaveAndPublish("opml.xml", () => new OPMLDocument(), (d, s) => d.LoadFile(s), (d, s) => d.SaveOPML(s), (d, r) => d.PublishOPML(r),
+				(d, s) => d.LoadXMLString(s), "text/xml", "<opml version=\"1.1\"><head>", CheckOpml);
 		}
 
 		[Fact]

@@ -144,7 +144,7 @@ namespace PribeVex.Tests
 				Assert.Equal("1.0", rss.Version);
 				Assert.Equal("RDF News|News in RSS 1.0|Copyright RDF|http://rdf.example/logo.png",
 					string.Join("|", rss.Channel.Title, rss.Channel.Description, rss.Channel.Copyright, rss.Channel.Image.URL));
-				Assert.Equal(1, rss.Channel.Items.Count);
+				Assert.Single(rss.Channel.Items);
 				Assert.Equal("RDF item Ann Writer", rss.Channel.Items[0].Title + " " + rss.Channel.Items[0].Author);
 				Assert.Equal(new DateTime(2002, 9, 7, 10, 11, 12), rss.Channel.Items[0].PubDate);
 			});

@@ -57,7 +57,7 @@ namespace PribeVex.Tests
 			Assert.Equal(disks[disks.Count - 1].DeviceID, boot.LastDrive);
 
 			OperatingSystemCollection systems = info.GetSystemInfo();
-			Assert.Equal(1, systems.Count);
+			Assert.Single(systems);
 			PribeVex.Management.OperatingSystem os = systems[0];
 			Assert.Equal(MemTotalKilobytes(), os.TotalVisibleMemorySize);
 			Assert.Equal(enOsType.LINUX, os.OSType);

@@ -72,21 +72,24 @@ namespace System.Management
 		{
 			get
 			{
-				if (m_Properties == null)
-					Get();
-				if (!m_Properties.ContainsKey(propertyName))
-					throw new Exception("Not found");
+				CheckProperty(propertyName);
 				return m_Properties[propertyName];
 			}
 		}
 
 		public void SetPropertyValue(string propertyName, object propertyValue)
 		{
+			CheckProperty(propertyName);
+			m_Properties[propertyName] = propertyValue;
+		}
+
+		/// <summary>Reads the instance when it is not read yet; a property the class lacks throws, as WMI does.</summary>
+		private void CheckProperty(string propertyName)
+		{
 			if (m_Properties == null)
 				Get();
 			if (!m_Properties.ContainsKey(propertyName))
 				throw new Exception("Not found");
-			m_Properties[propertyName] = propertyValue;
 		}
 
 		/// <summary>Writes the changed values back; see Win32Provider.Put.</summary>

@@ -64,12 +64,7 @@ namespace System.Management
 
 		private static Dictionary<string, string> ReadLabels()
 		{
-			Dictionary<string, string> labels = new Dictionary<string, string>();
-			if (File.Exists(LabelFile))
-				foreach (string line in File.ReadAllLines(LabelFile))
-					if (line.IndexOf('\t') > 0)
-						labels[line.Substring(0, line.IndexOf('\t'))] = line.Substring(line.IndexOf('\t') + 1);
-			return labels;
+			return ReadValues(LabelFile, '\t');
 		}
 
 		/// <summary>Ready fixed drives, lettered in order from C:.</summary>
@@ -115,7 +110,7 @@ namespace System.Management
 			cs["PrimaryOwnerContact"] = null;
 			cs["PrimaryOwnerName"] = null;
 			cs["SystemType"] = Environment.Is64BitOperatingSystem ? "x64-based PC" : "X86-based PC";
-			cs["TotalPhysicalMemory"] = MemInfo("MemTotal") * 1024;
+			cs["TotalPhysicalMemory"] = Kilobytes(ReadValues("/proc/meminfo", ':'), "MemTotal") * 1024;
 			cs["UserName"] = Environment.UserDomainName + "\\" + Environment.UserName;
 			return cs;
 		}
@@ -123,7 +118,9 @@ namespace System.Management
 		private static Dictionary<string, object> OperatingSystem()
 		{
 			Dictionary<string, object> os = NewInstance();
-			string sCaption = OsRelease("PRETTY_NAME");
+			Dictionary<string, string> release = ReadValues("/etc/os-release", '=');
+			Dictionary<string, string> memory = ReadValues("/proc/meminfo", ':');
+			string sCaption = release.ContainsKey("PRETTY_NAME") ? release["PRETTY_NAME"].Trim('"') : null;
 			string sSystemDevice = RootDevice("/");
 			string sSystemDirectory = Environment.SystemDirectory.Length > 0 ? Environment.SystemDirectory : null;
 			string sWindowsDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Windows);
@@ -141,7 +138,7 @@ namespace System.Management
 
 			os["Name"] = sCaption + "|" + sWindowsDirectory + "|" + sSystemDevice;
 			os["Caption"] = sCaption;
-			os["Manufacturer"] = OsRelease("NAME");
+			os["Manufacturer"] = release.ContainsKey("NAME") ? release["NAME"].Trim('"') : null;
 			os["Version"] = Environment.OSVersion.Version.ToString();
 			os["BuildNumber"] = ReadText("/proc/sys/kernel/osrelease");
 			os["BuildType"] = ReadText("/proc/sys/kernel/version");
@@ -156,12 +153,12 @@ namespace System.Management
 			os["CSName"] = Environment.MachineName;
 			os["Debug"] = sCmdLine != null && (" " + sCmdLine + " ").IndexOf(" debug ") >= 0;
 			os["CurrentTimeZone"] = (short)TimeZoneInfo.Local.GetUtcOffset(DateTime.Now).TotalMinutes;
-			os["TotalVisibleMemorySize"] = MemInfo("MemTotal");
-			os["FreePhysicalMemory"] = MemInfo("MemAvailable");
-			os["SizeStoredInPagingFiles"] = MemInfo("SwapTotal");
-			os["FreeSpaceInPagingFiles"] = MemInfo("SwapFree");
-			os["TotalVirtualMemorySize"] = MemInfo("MemTotal") + MemInfo("SwapTotal");
-			os["FreeVirtualMemory"] = MemInfo("MemAvailable") + MemInfo("SwapFree");
+			os["TotalVisibleMemorySize"] = Kilobytes(memory, "MemTotal");
+			os["FreePhysicalMemory"] = Kilobytes(memory, "MemAvailable");
+			os["SizeStoredInPagingFiles"] = Kilobytes(memory, "SwapTotal");
+			os["FreeSpaceInPagingFiles"] = Kilobytes(memory, "SwapFree");
+			os["TotalVirtualMemorySize"] = Kilobytes(memory, "MemTotal") + Kilobytes(memory, "SwapTotal");
+			os["FreeVirtualMemory"] = Kilobytes(memory, "MemAvailable") + Kilobytes(memory, "SwapFree");
 			os["MaxNumberOfProcesses"] = uint.Parse(ReadText("/proc/sys/kernel/pid_max"));
 			// The user address space of one process, in kilobytes.
 			os["MaxProcessMemorySize"] = (Environment.Is64BitOperatingSystem ? 1UL << 47 : 1UL << 32) / 1024;
@@ -199,23 +196,21 @@ namespace System.Management
 			return lines.Length > 0 ? lines[0].Trim() : null;
 		}
 
-		/// <summary>A value of /proc/meminfo in kilobytes, 0 where it is missing.</summary>
-		private static ulong MemInfo(string sName)
+		/// <summary>The "name SEPARATOR value" lines of a file; none where the machine has no such file.</summary>
+		private static Dictionary<string, string> ReadValues(string sPath, char cSeparator)
 		{
-			if (File.Exists("/proc/meminfo"))
-				foreach (string line in File.ReadAllLines("/proc/meminfo"))
-					if (line.StartsWith(sName + ":"))
-						return ulong.Parse(line.Substring(sName.Length + 1).Trim().Split(' ')[0]);
-			return 0;
+			Dictionary<string, string> values = new Dictionary<string, string>();
+			if (File.Exists(sPath))
+				foreach (string line in File.ReadAllLines(sPath))
+					if (line.IndexOf(cSeparator) > 0)
+						values[line.Substring(0, line.IndexOf(cSeparator))] = line.Substring(line.IndexOf(cSeparator) + 1);
+			return values;
 		}
 
-		private static string OsRelease(string sName)
+		/// <summary>A value of /proc/meminfo ("  123 kB") in kilobytes, 0 where it is missing.</summary>
+		private static ulong Kilobytes(Dictionary<string, string> memory, string sName)
 		{
-			if (File.Exists("/etc/os-release"))
-				foreach (string line in File.ReadAllLines("/etc/os-release"))
-					if (line.StartsWith(sName + "="))
-						return line.Substring(sName.Length + 1).Trim('"');
-			return null;
+			return memory.ContainsKey(sName) ? ulong.Parse(memory[sName].Trim().Split(' ')[0]) : 0;
 		}
 
 		/// <summary>The device mounted at a mount point, from /proc/mounts.</summary>

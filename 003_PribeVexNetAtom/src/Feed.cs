@@ -527,8 +527,10 @@ namespace PribeVex.Net.Atom
 
 			try
 			{
-				// The root element must be named exactly "feed". Its namespace is not checked.
+				// The root element must be named exactly "feed", or the document is reported as not
+				// Atom. Its namespace is not checked.
 				ndItem = doc["feed"];
+				if(ndItem == null) throw new XmlException();
 			}
 			catch
 			{

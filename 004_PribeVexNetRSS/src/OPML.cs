@@ -188,15 +188,15 @@ namespace PribeVex.Net.RSS
                         
                         // A date with a plus sign is split at it. The left part is parsed as GMT,
                         // and the right part, with every 0 removed, is added as hours, so +0200
-                        // adds 2. The T/Z test comes before the minus test because ISO dates also
-                        // contain minus signs. Text that fails every branch becomes the load time.
+                        // adds 2. The ISO test (a T at index 10, or a Z) comes before the minus test because
+                        // ISO dates also contain minus signs. Text that fails every branch becomes the load time.
                         if ( chNode.Name=="dateCreated")
                         {
                             try 
                             {
                                 if ( chNode.InnerText.IndexOf("+")!=-1)
                                     Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").AddHours(Int32.Parse(chNode.InnerText.Split('+')[1].Replace("0",""))); //dd MMM yyyy HH:mm:ss z
-                                else if ( chNode.InnerText.IndexOf("T")!=-1 || chNode.InnerText.IndexOf("Z")!=-1)
+                                else if ( chNode.InnerText.IndexOf("T")==10 || chNode.InnerText.IndexOf("Z")!=-1)
                                     Head.DateCreated=DateTime.Parse(chNode.InnerText.Replace("T"," ").Replace("Z"," ").Trim());
                                 else if ( chNode.InnerText.IndexOf("-")!=-1)
                                     Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(chNode.InnerText.Split('-')[1].Replace("0","")));
@@ -215,7 +215,7 @@ namespace PribeVex.Net.RSS
                             {
                                 if ( chNode.InnerText.IndexOf("+")!=-1)
                                     Head.DateModified=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").AddHours(Int32.Parse(chNode.InnerText.Split('+')[1].Replace("0",""))); //dd MMM yyyy HH:mm:ss z
-                                else if ( chNode.InnerText.IndexOf("T")!=-1 || chNode.InnerText.IndexOf("Z")!=-1)
+                                else if ( chNode.InnerText.IndexOf("T")==10 || chNode.InnerText.IndexOf("Z")!=-1)
                                     Head.DateModified=DateTime.Parse(chNode.InnerText.Replace("T"," ").Replace("Z"," ").Trim());
                                 else if ( chNode.InnerText.IndexOf("-")!=-1)
                                     Head.DateModified=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(chNode.InnerText.Split('-')[1].Replace("0","")));

@@ -569,7 +569,7 @@ namespace PribeVex.Net.RSS
                   itm.PubDate =
                   DateTime.Parse(node1.InnerText.Split('+')[0] + " GMT").AddHours(Int32.Parse(node1.InnerText.Split('+')[1].Replace("0", "")));
                 }
-                else if (node1.InnerText.IndexOf("T") != -1 || node1.InnerText.IndexOf("Z") != -1)
+                else if (node1.InnerText.IndexOf("T") == 10 || node1.InnerText.IndexOf("Z") != -1)
                 {
                   itm.PubDate = DateTime.Parse((node1.InnerText.Replace("T", " ").Replace("Z", " ").Trim()));
                 }

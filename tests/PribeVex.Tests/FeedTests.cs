@@ -134,6 +134,9 @@ namespace PribeVex.Tests
 		public void RssDocumentLoadsAnRss20Feed()
 		{
 			LoadThreeWays("rss20.xml", () => new RSSDocument(), (d, s) => d.Load(s), (d, s) => d.LoadFile(s), (d, s) => d.LoadXMLString(s), CheckRss20);
+			RSSDocument gmt = new RSSDocument();
+			gmt.LoadXMLString("<rss version=\"2.0\"><channel><item><pubDate>Tue, 10 Jun 2003 04:00:00 GMT</pubDate></item></channel></rss>");
+			Assert.Equal(DateTime.Parse("Tue, 10 Jun 2003 04:00:00 GMT"), gmt.Channel.Items[0].PubDate);
 		}
 
 		[Fact]
@@ -185,6 +188,9 @@ namespace PribeVex.Tests
 		public void OpmlDocumentLoads()
 		{
 			LoadThreeWays("opml.xml", () => new OPMLDocument(), (d, s) => d.Load(s), (d, s) => d.LoadFile(s), (d, s) => d.LoadXMLString(s), CheckOpml);
+			OPMLDocument gmt = new OPMLDocument();
+			gmt.LoadXMLString("<opml version=\"1.1\"><head><dateModified>Thu, 12 Jun 2003 09:30:00 GMT</dateModified></head></opml>");
+			Assert.Equal(DateTime.Parse("Thu, 12 Jun 2003 09:30:00 GMT"), gmt.Head.DateModified);
 		}
 
 		[Fact]
@@ -220,6 +226,7 @@ namespace PribeVex.Tests
 			Assert.Equal("Resource return response not in RSS format", Assert.Throws<Exception>(() => rss.LoadXMLString("<opml version=\"1.1\"/>")).Message);
 			Assert.Equal("Resource return response not in RSS format", Assert.Throws<Exception>(() => rss.LoadXMLString("<rss/>")).Message);
 			Assert.Equal("Resource return response not in OPML format", Assert.Throws<Exception>(() => opml.LoadXMLString("<rss version=\"2.0\"/>")).Message);
+			Assert.Equal("Resource return response not in Atom format", Assert.Throws<Exception>(() => atom.LoadXMLString("<rss version=\"2.0\"/>")).Message);
 
 			Assert.Equal("Can't receive resource data from URL", Assert.Throws<Exception>(() => rss.Load(sDeadUrl)).Message);
 			Assert.Equal("Can't receive resource data from URL", Assert.Throws<Exception>(() => atom.Load(sDeadUrl)).Message);

@@ -45,8 +45,9 @@ namespace PribeVex.Management
 			// enumerated. If WMI returns none, all properties keep the empty strings set in the
 			// constructor.
 			ManagementClass mc = new ManagementClass("Win32_BootConfiguration");
+			ManagementObjectCollection moc = mc.GetInstances();
 
-			foreach(ManagementObject mo in mc.GetInstances()) 
+			foreach(ManagementObject mo in moc) 
 			{
 				mo.Get();
 				// These fields are reassigned from direct casts, so a property WMI reports as null
@@ -63,6 +64,7 @@ namespace PribeVex.Management
 				// on the stored strings.
 				mo.Dispose();
 			}
+			moc.Dispose();
 			mc.Dispose();
 		}
 	}
@@ -194,11 +196,17 @@ namespace PribeVex.Management
 				// Keyed by DeviceID, so this only reaches the right volume after GetInfo has
 				// filled DeviceID, in a form such as "C:".
 				ManagementObject mo = new ManagementObject("win32_logicaldisk.deviceid='" + DeviceID + "'",null); 
-				mo.Get();
-				mo.SetPropertyValue("VolumeName",value);
-				mo.Put();
-				m_VolumeName = value;
-				mo.Dispose();
+				try
+				{
+					mo.Get();
+					mo.SetPropertyValue("VolumeName",value);
+					mo.Put();
+					m_VolumeName = value;
+				}
+				finally
+				{
+					mo.Dispose();
+				}
 			}
 		}
 		public string VolumeSerialNumber{get{return m_VolumeSerialNumber;}}

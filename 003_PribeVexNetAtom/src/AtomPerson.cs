@@ -135,30 +135,30 @@ namespace PribeVex.Net.Atom
 			// The caller picks it by collection.
 			if(Type == enPersonType.Author)
 			{
-				nd = doc.CreateNode(XmlNodeType.Element, "author","");
+				nd = doc.CreateNode(XmlNodeType.Element, "author", Node.NamespaceURI);
 			}
 			else
 			{
-				nd = doc.CreateNode(XmlNodeType.Element, "contributor","");
+				nd = doc.CreateNode(XmlNodeType.Element, "contributor", Node.NamespaceURI);
 			}
 
 			// Empty properties are left out, so a Person with nothing set is written as an empty
 			// author or contributor element.
 			if(!Name.Equals(""))
 			{
-				var		= doc.CreateNode(XmlNodeType.Element, "name","");
+				var		= doc.CreateNode(XmlNodeType.Element, "name", Node.NamespaceURI);
 				var.InnerText		= Name;
 				nd.AppendChild(var);
 			}
 			if(!Email.Equals(""))
 			{
-				var		= doc.CreateNode(XmlNodeType.Element, "email","");
+				var		= doc.CreateNode(XmlNodeType.Element, "email", Node.NamespaceURI);
 				var.InnerText		= Email;
 				nd.AppendChild(var);
 			}
 			if(!URI.Equals(""))
 			{
-				var		= doc.CreateNode(XmlNodeType.Element, "uri","");
+				var		= doc.CreateNode(XmlNodeType.Element, "uri", Node.NamespaceURI);
 				var.InnerText		= URI;
 				nd.AppendChild(var);
 			}

@@ -104,9 +104,9 @@ namespace PribeVex.Net.Atom
 		public void PrepareXML(XmlDocument doc, XmlNode Node)
 		{			
 			XmlAttribute att;
-			// The element is created with an empty namespace URI, so it carries no Atom namespace
-			// of its own.
-			XmlNode nd = doc.CreateNode(XmlNodeType.Element, "category","");
+			// The element takes the namespace of the element it is appended to, the Atom namespace
+			// under a feed or an entry.
+			XmlNode nd = doc.CreateNode(XmlNodeType.Element, "category", Node.NamespaceURI);
 
 			// Empty properties produce no attribute at all. A category with every property empty
 			// is written as a bare category element.

@@ -300,35 +300,35 @@ namespace PribeVex.Net.Atom
         {
             // All scalar elements are written even when empty, unlike Person, Category and Link,
             // which leave out empty values.
-            XmlNode nd = doc.CreateNode(XmlNodeType.Element, "entry", "");
-            XmlNode var = doc.CreateNode(XmlNodeType.Element, "id", "");
+            XmlNode nd = doc.CreateNode(XmlNodeType.Element, "entry", Node.NamespaceURI);
+            XmlNode var = doc.CreateNode(XmlNodeType.Element, "id", Node.NamespaceURI);
 
             // ID
             var.InnerText = ID;
             nd.AppendChild(var);
 			// Title
-            var = doc.CreateNode(XmlNodeType.Element, "title", "");
+            var = doc.CreateNode(XmlNodeType.Element, "title", Node.NamespaceURI);
             var.InnerText = Title;
             nd.AppendChild(var);
             // Content
-            var = doc.CreateNode(XmlNodeType.Element, "content", "");
+            var = doc.CreateNode(XmlNodeType.Element, "content", Node.NamespaceURI);
             var.InnerText = Content;
             nd.AppendChild(var);
             // Summary
-            var = doc.CreateNode(XmlNodeType.Element, "summary", "");
+            var = doc.CreateNode(XmlNodeType.Element, "summary", Node.NamespaceURI);
             var.InnerText = Summary;
             nd.AppendChild(var);
             // Rights
-            var = doc.CreateNode(XmlNodeType.Element, "rights", "");
+            var = doc.CreateNode(XmlNodeType.Element, "rights", Node.NamespaceURI);
             var.InnerText = Rights;
             nd.AppendChild(var);
             // Published
-            var = doc.CreateNode(XmlNodeType.Element, "published", "");
+            var = doc.CreateNode(XmlNodeType.Element, "published", Node.NamespaceURI);
             // An unset date is written from DateTime.MinValue rather than being omitted.
             var.InnerText = Feed.GetAtomDateStringFromDate(Published);
             nd.AppendChild(var);
             // Updated
-            var = doc.CreateNode(XmlNodeType.Element, "updated", "");
+            var = doc.CreateNode(XmlNodeType.Element, "updated", Node.NamespaceURI);
             var.InnerText = Feed.GetAtomDateStringFromDate(Updated);
             nd.AppendChild(var);
             // Authors

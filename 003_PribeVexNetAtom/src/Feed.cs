@@ -271,6 +271,10 @@ namespace PribeVex.Net.Atom
 			{
 				throw new Exception("Can't receive resource data from URL");
 			}
+			finally
+			{
+				wc.Dispose();
+			}
 			// Load data from the stream
 			try
 			{
@@ -421,10 +425,10 @@ namespace PribeVex.Net.Atom
 
 
 			sRet = "";
-			sRet += dtTmp.Year.ToString();
+			sRet += dtTmp.Year.ToString("0000");
 			sRet += "-";
-			// Month, day, hour, minute and second are zero-padded to two digits. The year is not
-			// padded.
+			// The year is zero-padded to four digits, and month, day, hour, minute and second to
+			// two.
 			if(dtTmp.Month.ToString().Length == 1)
 			{
 				sRet += "0";
@@ -618,35 +622,35 @@ namespace PribeVex.Net.Atom
 			XmlNode			ndItem;
 
 			doc		= new XmlDocument();
-			// The root is created without the Atom namespace, so every child written under it also
-			// has none.
-			nd		= doc.CreateNode(XmlNodeType.Element, "feed", "");
+			// The root is created in the Atom namespace, and every element written under it takes
+			// the namespace of the element it is appended to.
+			nd		= doc.CreateNode(XmlNodeType.Element, "feed", "http://www.w3.org/2005/Atom");
 
-			ndItem	= doc.CreateNode(XmlNodeType.Element, "id", "");
+			ndItem	= doc.CreateNode(XmlNodeType.Element, "id", nd.NamespaceURI);
 			ndItem.InnerText	= ID;
 			nd.AppendChild(ndItem);
 
-			ndItem	= doc.CreateNode(XmlNodeType.Element, "title", "");
+			ndItem	= doc.CreateNode(XmlNodeType.Element, "title", nd.NamespaceURI);
 			ndItem.InnerText	= Title;
 			nd.AppendChild(ndItem);
 
-			ndItem	= doc.CreateNode(XmlNodeType.Element, "logo", "");
+			ndItem	= doc.CreateNode(XmlNodeType.Element, "logo", nd.NamespaceURI);
 			ndItem.InnerText	= Logo;
 			nd.AppendChild(ndItem);
 
-			ndItem	= doc.CreateNode(XmlNodeType.Element, "icon", "");
+			ndItem	= doc.CreateNode(XmlNodeType.Element, "icon", nd.NamespaceURI);
 			ndItem.InnerText	= Icon;
 			nd.AppendChild(ndItem);
 
-			ndItem	= doc.CreateNode(XmlNodeType.Element, "rights", "");
+			ndItem	= doc.CreateNode(XmlNodeType.Element, "rights", nd.NamespaceURI);
 			ndItem.InnerText	= Rights;
 			nd.AppendChild(ndItem);
 
-			ndItem	= doc.CreateNode(XmlNodeType.Element, "subtitle", "");
+			ndItem	= doc.CreateNode(XmlNodeType.Element, "subtitle", nd.NamespaceURI);
 			ndItem.InnerText	= SubTitle;
 			nd.AppendChild(ndItem);
 
-			ndItem	= doc.CreateNode(XmlNodeType.Element, "updated", "");
+			ndItem	= doc.CreateNode(XmlNodeType.Element, "updated", nd.NamespaceURI);
 			ndItem.InnerText	= GetAtomDateStringFromDate(Updated);
 			nd.AppendChild(ndItem);
 

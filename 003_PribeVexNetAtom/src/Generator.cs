@@ -106,7 +106,7 @@ namespace PribeVex.Net.Atom
 			System.Xml.XmlNode		nd;
 			System.Xml.XmlAttribute att;
 
-			nd	= doc.CreateNode(System.Xml.XmlNodeType.Element, "generator","");
+			nd	= doc.CreateNode(System.Xml.XmlNodeType.Element, "generator", Node.NamespaceURI);
 			// The element text is always written, while empty Version and URI produce no
 			// attributes.
 			nd.InnerText = Text;

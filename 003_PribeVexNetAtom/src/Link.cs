@@ -178,7 +178,7 @@ namespace PribeVex.Net.Atom
 			System.Xml.XmlNode		nd;
 			System.Xml.XmlAttribute att;
 
-			nd	= doc.CreateNode(System.Xml.XmlNodeType.Element, "link","");
+			nd	= doc.CreateNode(System.Xml.XmlNodeType.Element, "link", Node.NamespaceURI);
 
 			// An empty property produces no attribute. A Link with every property empty is written
 			// as a bare link element.

@@ -63,21 +63,24 @@ namespace PribeVex.Net.RSS
             try
             {
                 byte[] data=wc.DownloadData(URL);
-                sXML=System.Text.Encoding.UTF8.GetString(data);
+                sXML=System.Text.Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
                 
                 // Characters below 32 are replaced by spaces because XML 1.0 rejects most of them.
                 // Tab, CR and LF are replaced as well, which only changes whitespace.
                 for (int i = 0 ; i < 32 ; i++) 
                     sXML = sXML.Replace(Convert.ToChar(i) , ' ');
 
-                // Code units from 65000 up are also turned into spaces. This range includes U+FFFE
-                // and U+FFFF, which XML never allows.
-                for (int i = 65000 ; i < 65536 ; i++) 
+                // U+FFFE and U+FFFF, which XML never allows, are also turned into spaces.
+                for (int i = 65534 ; i < 65536 ; i++) 
                     sXML = sXML.Replace(Convert.ToChar(i) , ' ');
             }
             catch(Exception)
             {
                 throw new Exception("Can't receive resource data from URL");
+            }
+            finally
+            {
+                wc.Dispose();
             }
             try
             {
@@ -187,19 +190,20 @@ namespace PribeVex.Net.RSS
                         if ( chNode.Name=="windowTop" ) Head.WindowTop=int.Parse(chNode.InnerText);
                         
                         // A date with a plus sign is split at it. The left part is parsed as GMT,
-                        // and the right part, with every 0 removed, is added as hours, so +0200
-                        // adds 2. The ISO test (a T at index 10, or a Z) comes before the minus test because
-                        // ISO dates also contain minus signs. Text that fails every branch becomes the load time.
+                        // and the right part is read as hhmm and taken off, so +0200 takes off 2
+                        // hours; a minus offset is added. The ISO test (a T at index 10, or a Z)
+                        // comes before the minus test because ISO dates also contain minus signs.
+                        // Text that fails every branch becomes the load time.
                         if ( chNode.Name=="dateCreated")
                         {
                             try 
                             {
                                 if ( chNode.InnerText.IndexOf("+")!=-1)
-                                    Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").AddHours(Int32.Parse(chNode.InnerText.Split('+')[1].Replace("0",""))); //dd MMM yyyy HH:mm:ss z
+                                    Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").Subtract(TimeSpan.ParseExact(chNode.InnerText.Split('+')[1].Trim(),"hhmm",null)); //dd MMM yyyy HH:mm:ss z
                                 else if ( chNode.InnerText.IndexOf("T")==10 || chNode.InnerText.IndexOf("Z")!=-1)
                                     Head.DateCreated=DateTime.Parse(chNode.InnerText.Replace("T"," ").Replace("Z"," ").Trim());
                                 else if ( chNode.InnerText.IndexOf("-")!=-1)
-                                    Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(chNode.InnerText.Split('-')[1].Replace("0","")));
+                                    Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").Add(TimeSpan.ParseExact(chNode.InnerText.Split('-')[1].Trim(),"hhmm",null));
                                 else
                                    Head.DateCreated=DateTime.Parse(chNode.InnerText);
                             }
@@ -214,11 +218,11 @@ namespace PribeVex.Net.RSS
                             try
                             {
                                 if ( chNode.InnerText.IndexOf("+")!=-1)
-                                    Head.DateModified=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").AddHours(Int32.Parse(chNode.InnerText.Split('+')[1].Replace("0",""))); //dd MMM yyyy HH:mm:ss z
+                                    Head.DateModified=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").Subtract(TimeSpan.ParseExact(chNode.InnerText.Split('+')[1].Trim(),"hhmm",null)); //dd MMM yyyy HH:mm:ss z
                                 else if ( chNode.InnerText.IndexOf("T")==10 || chNode.InnerText.IndexOf("Z")!=-1)
                                     Head.DateModified=DateTime.Parse(chNode.InnerText.Replace("T"," ").Replace("Z"," ").Trim());
                                 else if ( chNode.InnerText.IndexOf("-")!=-1)
-                                    Head.DateModified=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(chNode.InnerText.Split('-')[1].Replace("0","")));
+                                    Head.DateModified=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").Add(TimeSpan.ParseExact(chNode.InnerText.Split('-')[1].Trim(),"hhmm",null));
                                 else
                                     Head.DateModified=DateTime.Parse(chNode.InnerText);
                             }
@@ -380,18 +384,18 @@ namespace PribeVex.Net.RSS
                 opmlNode.InnerText=Head.WindowTop.ToString();
                 rootNode.AppendChild(opmlNode);
             }
-            // Dates are written with DateTime.ToString in the current culture and read back with
-            // DateTime.Parse, so a file only round-trips where both use the same culture.
+            // Dates are written in the RFC 822 form, in GMT, whatever the machine's culture, and are
+            // read back by ParseOPML.
             if ( Head.DateCreated!=System.DateTime.MinValue )
             {
                 opmlNode=doc.CreateNode(System.Xml.XmlNodeType.Element,"dateCreated","");
-                opmlNode.InnerText=Head.DateCreated.ToString();
+                opmlNode.InnerText=Head.DateCreated.ToUniversalTime().ToString("r");
                 rootNode.AppendChild(opmlNode);
             }
             if ( Head.DateModified!=System.DateTime.MinValue )
             {
                 opmlNode=doc.CreateNode(System.Xml.XmlNodeType.Element,"dateModified","");
-                opmlNode.InnerText=Head.DateModified.ToString();
+                opmlNode.InnerText=Head.DateModified.ToUniversalTime().ToString("r");
                 rootNode.AppendChild(opmlNode);
             }
             doc["opml"].AppendChild(rootNode);
@@ -620,6 +624,7 @@ namespace PribeVex.Net.RSS
     /// One outline entry. NestedOutlines holds its children and is never null, since it has no
     /// setter.
     /// </summary>
+    [Serializable]
     public class OPMLOutline
     {
         private string sText;

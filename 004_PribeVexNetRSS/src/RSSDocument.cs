@@ -121,16 +121,16 @@ namespace PribeVex.Net.RSS
       if (Channel.PubDate != DateTime.MinValue)
       {
         node = doc.CreateNode(XmlNodeType.Element, "pubDate", "");
-        // Uses the current culture's default DateTime format, not a fixed feed date format, so the
-        // text depends on the machine that produces it.
-        node.InnerText = Channel.PubDate.ToString();
+        // Written in the RFC 822 form that feeds use, in GMT, whatever the machine's culture;
+        // lastBuildDate and item dates are written the same way.
+        node.InnerText = Channel.PubDate.ToUniversalTime().ToString("r");
         root.AppendChild(node);
       }
 
       if (Channel.LastBuildDate != DateTime.MinValue)
       {
         node = doc.CreateNode(XmlNodeType.Element, "lastBuildDate", "");
-        node.InnerText = Channel.LastBuildDate.ToString();
+        node.InnerText = Channel.LastBuildDate.ToUniversalTime().ToString("r");
         root.AppendChild(node);
       }
 
@@ -300,7 +300,7 @@ namespace PribeVex.Net.RSS
         if (item.PubDate != DateTime.MinValue)
         {
           n = doc.CreateNode(XmlNodeType.Element, "pubDate", "");
-          n.InnerText = item.PubDate.ToString();
+          n.InnerText = item.PubDate.ToUniversalTime().ToString("r");
           node.AppendChild(n);
         }
         // A source element is written only when its URL is non-empty. A new RSSItem starts with a
@@ -356,12 +356,12 @@ namespace PribeVex.Net.RSS
           if (Node.InnerText.IndexOf("+") != -1)
           {
             Channel.PubDate =
-            DateTime.Parse(Node.InnerText.Split('+')[0] + " GMT").AddHours(Int32.Parse(Node.InnerText.Split('+')[1].Replace("0", "")));
+            DateTime.Parse(Node.InnerText.Split('+')[0] + " GMT").Subtract(TimeSpan.ParseExact(Node.InnerText.Split('+')[1].Trim(), "hhmm", null));
           }
           else if (Node.InnerText.IndexOf("-") != -1)
           {
             Channel.PubDate =
-            DateTime.Parse(Node.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(Node.InnerText.Split('-')[1].Replace("0", "")));
+            DateTime.Parse(Node.InnerText.Split('-')[0] + " GMT").Add(TimeSpan.ParseExact(Node.InnerText.Split('-')[1].Trim(), "hhmm", null));
           }
           else
           {
@@ -382,12 +382,12 @@ namespace PribeVex.Net.RSS
           if (Node.InnerText.IndexOf("+") != -1)
           {
             Channel.LastBuildDate =
-            DateTime.Parse(Node.InnerText.Split('+')[0] + " GMT").AddHours(Int32.Parse(Node.InnerText.Split('+')[1].Replace("0", "")));
+            DateTime.Parse(Node.InnerText.Split('+')[0] + " GMT").Subtract(TimeSpan.ParseExact(Node.InnerText.Split('+')[1].Trim(), "hhmm", null));
           }
           else if (Node.InnerText.IndexOf("-") != -1)
           {
             Channel.LastBuildDate =
-            DateTime.Parse(Node.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(Node.InnerText.Split('-')[1].Replace("0", "")));
+            DateTime.Parse(Node.InnerText.Split('-')[0] + " GMT").Add(TimeSpan.ParseExact(Node.InnerText.Split('-')[1].Trim(), "hhmm", null));
           }
           else
           {
@@ -567,7 +567,7 @@ namespace PribeVex.Net.RSS
                 if (node1.InnerText.IndexOf("+") != -1)
                 {
                   itm.PubDate =
-                  DateTime.Parse(node1.InnerText.Split('+')[0] + " GMT").AddHours(Int32.Parse(node1.InnerText.Split('+')[1].Replace("0", "")));
+                  DateTime.Parse(node1.InnerText.Split('+')[0] + " GMT").Subtract(TimeSpan.ParseExact(node1.InnerText.Split('+')[1].Trim(), "hhmm", null));
                 }
                 else if (node1.InnerText.IndexOf("T") == 10 || node1.InnerText.IndexOf("Z") != -1)
                 {
@@ -576,7 +576,7 @@ namespace PribeVex.Net.RSS
                 else  if (node1.InnerText.IndexOf("-") != -1)
                 {
                   itm.PubDate =
-                  DateTime.Parse(node1.InnerText.Split('-')[0] + " GMT").AddHours(-Int32.Parse(node1.InnerText.Split('-')[1].Replace("0", "")));
+                  DateTime.Parse(node1.InnerText.Split('-')[0] + " GMT").Add(TimeSpan.ParseExact(node1.InnerText.Split('-')[1].Trim(), "hhmm", null));
                 }
                 else
                 {
@@ -624,6 +624,10 @@ namespace PribeVex.Net.RSS
       catch (Exception)
       {
         throw new Exception("Can't receive resource data from URL");
+      }
+      finally
+      {
+        wc.Dispose();
       }
       try
       {

@@ -90,6 +90,9 @@ namespace PribeVex.Web.UI.WebControls {
 			// ItemCount exists only after DataBind has run, so the hierarchy is rebuilt only for a
 			// control that was bound on an earlier request.
 			if (ViewState["ItemCount"] != null) {
+				// The header and footer are bound again, so they read the document saved with
+				// ItemCount, also when the children are rebuilt before OnLoad restores it.
+				_rss = (RSSDocument)ViewState["RSS"];
 				CreateControlHierarchy(false);
 			}
 		}
@@ -251,7 +254,7 @@ namespace PribeVex.Web.UI.WebControls {
 				}      
 			}
 
-			if(IsDesignMode) {
+			if(IsDesignMode && DesignMode) {
 				CreateItem();
 			}
       
@@ -311,7 +314,8 @@ namespace PribeVex.Web.UI.WebControls {
 
 			base.OnLoad(e);
 			// designmode starts as true. The flag is cleared here when OnLoad runs, so the five
-			// sample items in CreateControlHierarchy appear only while it stays true.
+			// sample items in CreateControlHierarchy appear only while it stays true and the
+			// control is sited in a designer; children rebuilt before OnLoad get none.
 			this.IsDesignMode = false;
 			if (URL != null) {
 				try {
@@ -524,7 +528,7 @@ namespace PribeVex.Web.UI.WebControls {
 				}
 			}
 			else {
-				return base.GetEmptyDesignTimeHtml();
+				return GetEmptyDesignTimeHtml();
 			}
 			return s;
 		}
@@ -600,6 +604,17 @@ namespace PribeVex.Web.UI.WebControls {
 				_templateEditingVerbs[2].Dispose();
 				_templateEditingVerbs = null;
 			}
+		}
+
+		/// <summary>
+		/// Dispose
+		/// </summary>
+		/// <param name="disposing"></param>
+		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				DisposeTemplateEditingVerbs();
+			}
+			base.Dispose(disposing);
 		}
       
 		/// <summary>

@@ -105,7 +105,7 @@ namespace System.Management
 	}
 
 	/// <summary>The instances of a class, in the order the machine gives them.</summary>
-	public class ManagementObjectCollection : IEnumerable
+	public class ManagementObjectCollection : IEnumerable, IDisposable
 	{
 		private ArrayList m_Objects = new ArrayList();
 
@@ -117,6 +117,11 @@ namespace System.Management
 		public IEnumerator GetEnumerator()
 		{
 			return m_Objects.GetEnumerator();
+		}
+
+		public void Dispose()
+		{
+			m_Objects = null;
 		}
 	}
 

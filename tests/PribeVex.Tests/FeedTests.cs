@@ -19,12 +19,12 @@ namespace PribeVex.Tests
 			return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
 		}
 
-		/// <summary>Runs load on a URL served here, on the file and on its text, and checks each result.</summary>
+		/// <summary>Runs load on a URL served here (with a UTF-8 byte order mark), on the file and on its text, and checks each result.</summary>
 		private static void LoadThreeWays<T>(string sFile, Func<T> create, Action<T, string> load, Action<T, string> loadFile,
 			Action<T, string> loadString, Action<T> check)
 		{
 			string sText = File.ReadAllText(Data(sFile));
-			using (LocalServer server = new LocalServer(sText))
+			using (LocalServer server = new LocalServer("\uFEFF" + sText))
 			{
 				T fromUrl = create();
 				load(fromUrl, server.Url);
@@ -38,8 +38,8 @@ namespace PribeVex.Tests
 			check(fromString);
 		}
 
-		/// <summary>Saves a loaded feed and reads it back, then publishes it to an HttpResponse and reads that back.</summary>
-		private static void SaveAndPublish<T>(string sFile, Func<T> create, Action<T, string> loadFile, Action<T, string> save,
+		/// <summary>Saves a loaded feed and reads it back, then publishes it to an HttpResponse, reads that back and returns it.</summary>
+		private static string SaveAndPublish<T>(string sFile, Func<T> create, Action<T, string> loadFile, Action<T, string> save,
 			Action<T, HttpResponse> publish, Action<T, string> loadString, string sContentType, string sStart, Action<T> check)
 		{
 			T feed = create();
@@ -59,6 +59,7 @@ namespace PribeVex.Tests
 			T published = create();
 			loadString(published, writer.ToString());
 			check(published);
+			return writer.ToString();
 		}
 
 		private static void CheckRss20(RSSDocument rss)
@@ -69,7 +70,7 @@ namespace PribeVex.Tests
 				"web@news.example", "Notepad", "http://blogs.law.harvard.edu/tech/rss", "(PICS-1.1)" },
 				new[] { c.Title, c.Link, c.Description, c.Language, c.Copyright, c.ManagingEditor, c.WebMaster, c.Generator, c.Docs, c.Rating });
 			Assert.Equal(60, c.TTL);
-			Assert.Equal(DateTime.Parse("Sat, 07 Sep 2002 00:00:01  GMT").AddHours(-5), c.PubDate);
+			Assert.Equal(DateTime.Parse("Sat, 07 Sep 2002 05:00:01 GMT"), c.PubDate);
 			Assert.Equal(DateTime.Parse("Sat, 07 Sep 2002 09:42:31 GMT"), c.LastBuildDate);
 			Assert.Equal("http://news.example/cats Software", c.Category[0].Domain + " " + c.Category[0].Value);
 			Assert.Equal("rpc.news.example 80 /RPC2 pingMe soap", string.Join(" ", c.Cloud.Domain, c.Cloud.Port, c.Cloud.Path, c.Cloud.RegisterProcedure, c.Cloud.Protocol));
@@ -85,9 +86,9 @@ namespace PribeVex.Tests
 				string.Join("|", item.Title, item.Link, item.Description, item.Author, item.Comments, item.GUID));
 			Assert.Equal("http://news.example/tags release", item.Category[0].Domain + " " + item.Category[0].Value);
 			Assert.Equal("http://news.example/1.mp3 12216320 audio/mpeg", item.Enclosure[0].URL + " " + item.Enclosure[0].Length + " " + item.Enclosure[0].Type);
-			Assert.Equal(DateTime.Parse("Sun, 08 Sep 2002 10:20:30  GMT").AddHours(2), item.PubDate);
+			Assert.Equal(DateTime.Parse("Sun, 08 Sep 2002 08:20:30 GMT"), item.PubDate);
 			Assert.Equal("http://other.example/rss Other news", item.Source.URL + " " + item.Source.Value);
-			Assert.Equal(DateTime.Parse("Mon, 09 Sep 2002 11:00:00  GMT").AddHours(-3), c.Items[1].PubDate);
+			Assert.Equal(DateTime.Parse("Mon, 09 Sep 2002 14:00:00 GMT"), c.Items[1].PubDate);
 		}
 
 		private static void CheckAtom(Feed f)
@@ -117,8 +118,8 @@ namespace PribeVex.Tests
 			Assert.Equal("1.1", opml.Version);
 			Assert.Equal("Reading list|Ann Reader|ann@opml.example|1,3", string.Join("|", h.Title, h.OwnerName, h.OwnerEmail, h.ExpansionState));
 			Assert.Equal(new[] { 1, 61, 304, 562, 842 }, new[] { h.VertScrollState, h.WindowTop, h.WindowLeft, h.WindowBottom, h.WindowRight });
-			Assert.Equal(DateTime.Parse("Mon, 31 Oct 2005 19:23:00  GMT").AddHours(-5), h.DateCreated);
-			Assert.Equal(DateTime.Parse("Wed, 02 Nov 2005 08:00:00  GMT").AddHours(1), h.DateModified);
+			Assert.Equal(DateTime.Parse("Tue, 01 Nov 2005 00:23:00 GMT"), h.DateCreated);
+			Assert.Equal(DateTime.Parse("Wed, 02 Nov 2005 07:00:00 GMT"), h.DateModified);
 			Assert.Equal(2, opml.Body.Count);
 			OPMLOutline news = opml.Body[0];
 			Assert.Equal("News News True False", string.Join(" ", news.Text, news.Title, news.IsBreakpoint, news.IsComment));
@@ -135,7 +136,9 @@ namespace PribeVex.Tests
 		{
 			LoadThreeWays("rss20.xml", () => new RSSDocument(), (d, s) => d.Load(s), (d, s) => d.LoadFile(s), (d, s) => d.LoadXMLString(s), CheckRss20);
 			RSSDocument gmt = new RSSDocument();
-			gmt.LoadXMLString("<rss version=\"2.0\"><channel><item><pubDate>Tue, 10 Jun 2003 04:00:00 GMT</pubDate></item></channel></rss>");
+			gmt.LoadXMLString("<rss version=\"2.0\"><channel><pubDate>Tue, 10 Jun 2003 04:00:00 +0530</pubDate>"
+				+ "<item><pubDate>Tue, 10 Jun 2003 04:00:00 GMT</pubDate></item></channel></rss>");
+			Assert.Equal(DateTime.Parse("Mon, 09 Jun 2003 22:30:00 GMT"), gmt.Channel.PubDate);
 			Assert.Equal(DateTime.Parse("Tue, 10 Jun 2003 04:00:00 GMT"), gmt.Channel.Items[0].PubDate);
 		}
 
@@ -156,8 +159,9 @@ namespace PribeVex.Tests
 		[Fact]
 		public void RssDocumentSavesAndPublishes()
 		{
-			SaveAndPublish("rss20.xml", () => new RSSDocument(), (d, s) => d.LoadFile(s), (d, s) => d.SaveRSS(s), (d, r) => d.PublishRSS(r),
+			string sPublished = SaveAndPublish("rss20.xml", () => new RSSDocument(), (d, s) => d.LoadFile(s), (d, s) => d.SaveRSS(s), (d, r) => d.PublishRSS(r),
 				(d, s) => d.LoadXMLString(s), "text/xml", "<rss version=\"2.0\"><channel><title>Pribe News</title>", CheckRss20);
+			Assert.Contains("<pubDate>Sat, 07 Sep 2002 05:00:01 GMT</pubDate>", sPublished);
 		}
 
 		[Fact]
@@ -170,7 +174,7 @@ namespace PribeVex.Tests
 		public void AtomFeedSavesAndPublishes()
 		{
 			SaveAndPublish("atom.xml", () => new Feed(), (d, s) => d.LoadFile(s), (d, s) => d.SaveAtom(s), (d, r) => d.PublishAtom(r),
-				(d, s) => d.LoadXMLString(s), "application/atom+xml", "<feed><id>", CheckAtom);
+				(d, s) => d.LoadXMLString(s), "application/atom+xml", "<feed xmlns=\"http://www.w3.org/2005/Atom\"><id>", CheckAtom);
 		}
 
 		[Fact]
@@ -189,15 +193,18 @@ namespace PribeVex.Tests
 		{
 			LoadThreeWays("opml.xml", () => new OPMLDocument(), (d, s) => d.Load(s), (d, s) => d.LoadFile(s), (d, s) => d.LoadXMLString(s), CheckOpml);
 			OPMLDocument gmt = new OPMLDocument();
-			gmt.LoadXMLString("<opml version=\"1.1\"><head><dateModified>Thu, 12 Jun 2003 09:30:00 GMT</dateModified></head></opml>");
+			gmt.LoadXMLString("<opml version=\"1.1\"><head><dateCreated>Thu, 12 Jun 2003 09:30:00 +0000</dateCreated>"
+				+ "<dateModified>Thu, 12 Jun 2003 09:30:00 GMT</dateModified></head></opml>");
+			Assert.Equal(DateTime.Parse("Thu, 12 Jun 2003 09:30:00 GMT"), gmt.Head.DateCreated);
 			Assert.Equal(DateTime.Parse("Thu, 12 Jun 2003 09:30:00 GMT"), gmt.Head.DateModified);
 		}
 
 		[Fact]
 		public void OpmlDocumentSavesAndPublishes()
 		{
-			SaveAndPublish("opml.xml", () => new OPMLDocument(), (d, s) => d.LoadFile(s), (d, s) => d.SaveOPML(s), (d, r) => d.PublishOPML(r),
+			string sPublished = SaveAndPublish("opml.xml", () => new OPMLDocument(), (d, s) => d.LoadFile(s), (d, s) => d.SaveOPML(s), (d, r) => d.PublishOPML(r),
 				(d, s) => d.LoadXMLString(s), "text/xml", "<opml version=\"1.1\"><head>", CheckOpml);
+			Assert.Contains("<dateCreated>Tue, 01 Nov 2005 00:23:00 GMT</dateCreated>", sPublished);
 		}
 
 		[Fact]

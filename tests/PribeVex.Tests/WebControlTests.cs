@@ -11,7 +11,7 @@ namespace PribeVex.Tests
 		private const string HeadTags = "\n<TITLE>Home &lt;1&gt;</TITLE>\n"
 			+ "\n<BASE href=\"http://site.example/\"/>\n"
 			+ "\n<!--made by &lt;us&gt;-->\n"
-			+ "\n<META NAME=\"keywords\" CONTENT=\"PribeVex, &lt;tags&gt;\" LANG=\"en\"/>\n"
+			+ "\n<META NAME=\"keywords\" CONTENT=\"PribeVex, &lt;tags&gt;, &quot;quoted&quot;\" LANG=\"en\"/>\n"
 			+ "\n<STYLE MEDIA=\"screen\">\nbody { color: red; }\n</STYLE>\n"
 			+ "\n<LINK HREF=\"style.css\" TYPE=\"text/css\" REL=\"stylesheet\"/>\n"
 			+ "\n<SCRIPT SRC=\"site.js\" TYPE=\"text/javascript\"></SCRIPT>\n";
@@ -54,6 +54,10 @@ namespace PribeVex.Tests
 				Assert.Contains(sItems, sPage);
 				Assert.Equal(1, server.Requests);
 				Assert.Contains(sItems, WebHost.PostBack("RSSContainer.aspx", sQuery, sPage, "Again=Again"));
+				// A field of a template control makes the children be rebuilt before OnLoad.
+				string sNote = Regex.Match(sPage, "name=\"([^\"]*Note)\"").Groups[1].Value + "=typed";
+				string sNoted = WebHost.PostBack("RSSContainer.aspx", sQuery, sPage, sNote + "&Again=Again");
+				Assert.Contains(sItems, sNoted);
 				Assert.Equal(1, server.Requests);
 			}
 			string sDeadUrl = "url=" + Uri.EscapeDataString("http://127.0.0.1:" + LocalServer.FreePort() + "/");
@@ -65,7 +69,7 @@ namespace PribeVex.Tests
 		{
 			Assert.Matches("^<\\?xml version=\"1.0\" encoding=\"utf-8\"\\?>\n<rss version=\"\"><channel><title>Published</title>.*</rss>$",
 				WebHost.Site.Request("Publish.aspx", "format=rss", null));
-			Assert.Matches("^<\\?xml[^>]*>\n<feed><id></id><title>Published</title>.*</feed>$", WebHost.Site.Request("Publish.aspx", "format=atom", null));
+			Assert.Matches("^<\\?xml[^>]*>\n<feed xmlns=\"http://www.w3.org/2005/Atom\"><id></id><title>Published</title>.*</feed>$", WebHost.Site.Request("Publish.aspx", "format=atom", null));
 			Assert.Matches("^<\\?xml[^>]*>\n<opml version=\"\"><head><title>Published</title></head><body /></opml>$",
 				WebHost.Site.Request("Publish.aspx", "format=opml", null));
 		}

@@ -8,7 +8,7 @@
 		header.Title = " Home <1> ";
 		header.Base = "http://site.example/";
 		header.Comments.Add("made by <us>");
-		header.MetaTags.Add(new MetaTag("PribeVex, <tags>", "keywords", "en"));
+		header.MetaTags.Add(new MetaTag("PribeVex, <tags>, \"quoted\"", "keywords", "en"));
 		header.StyleTags.Add(new PribeVex.Web.Style("body { color: red; }", "screen"));
 		header.LinkTags.Add(new PribeVex.Web.Link("style.css", "text/css", "stylesheet"));
 		header.ScriptTags.Add(new Script("site.js", "text/javascript"));

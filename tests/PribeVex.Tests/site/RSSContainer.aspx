@@ -10,7 +10,7 @@
 <pv:RSSContainer id="News" runat="server">
 	<HeaderTemplate><h1><%# Container.RSS.Channel.Title %></h1></HeaderTemplate>
 	<ItemTemplate><p><%# Container.DocumentItem.Title %></p></ItemTemplate>
-	<FooterTemplate><em><%# Container.RSS.Channel.Items.Count %> items</em></FooterTemplate>
+	<FooterTemplate><em><%# Container.RSS.Channel.Items.Count %> items</em><asp:TextBox id="Note" runat="server" /></FooterTemplate>
 </pv:RSSContainer>
 <asp:Button id="Again" runat="server" Text="Again" />
 </form></body></html>

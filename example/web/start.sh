@@ -7,7 +7,7 @@ PORT="${PORT:-8080}"
 FCGI_PORT="${FCGI_PORT:-9123}"
 dotnet build "$SITE/../../PribeVex.sln" -v quiet -nologo
 mkdir -p "$SITE/bin"
-for DIR in "$SITE"/../../00*/bin/Debug/net48; do cp "$DIR"/PribeVex*.dll "$SITE/bin/"; done
+for DIR in "$SITE"/../../PribeVex*/bin/Debug/net48; do cp "$DIR"/PribeVex*.dll "$SITE/bin/"; done
 RUN="$(mktemp -d)"
 chmod 755 "$RUN"
 cat > "$RUN/nginx.conf" <<CONF

@@ -89,16 +89,16 @@ namespace PribeVex.Management
 			// Enables privileges on the WMI connection before the instances are read.
 			mcSystem.Scope.Options.EnablePrivileges = true;
 
-			OperatingSystemCollection total = new OperatingSystemCollection();
+			OperatingSystemCollection clSystems = new OperatingSystemCollection();
 			OperatingSystem clSystem;		
 			foreach(ManagementObject mo in mcSystem.GetInstances()) 
 			{
 				clSystem = new OperatingSystem() ;
 				// Ownership of mo passes to GetInfo, which disposes it.
 				clSystem.GetInfo(mo);
-				total.Add(clSystem);
+				clSystems.Add(clSystem);
 			}
-			return total;
+			return clSystems;
 		}
 
 	}

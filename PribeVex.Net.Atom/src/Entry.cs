@@ -347,9 +347,9 @@ namespace PribeVex.Net.Atom
                 c.PrepareXML(doc, nd);
             }
             // Links
-            foreach (Link c in this.Link)
+            foreach (Link l in this.Link)
             {
-                c.PrepareXML(doc, nd);
+                l.PrepareXML(doc, nd);
             }
 
             Node.AppendChild(nd);

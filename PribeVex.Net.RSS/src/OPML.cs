@@ -118,10 +118,10 @@ namespace PribeVex.Net.RSS
             {
                 doc.Load(sFileName);
             }
-            catch (Exception exx)
+            catch (Exception ex)
             {
                 doc=null;
-                throw new Exception("Can't format XML from resource data. XML Error: " + exx.Message);
+                throw new Exception("Can't format XML from resource data. XML Error: " + ex.Message);
             }
             
             ParseOPML(doc);
@@ -139,10 +139,10 @@ namespace PribeVex.Net.RSS
             {
                 doc.LoadXml(sXML);
             }
-            catch(Exception exx)
+            catch(Exception ex)
             {
                 doc=null;
-                throw new Exception("Can't format XML from resource data. XML Error: " + exx.Message);
+                throw new Exception("Can't format XML from resource data. XML Error: " + ex.Message);
             }
             
             ParseOPML(doc);
@@ -287,20 +287,20 @@ namespace PribeVex.Net.RSS
             System.Xml.XmlDocument doc=PrepareXML();
             // PrepareXML adds no XML declaration, so one is written here to match the UTF-8
             // content encoding.
-            string x="<?xml version=\"1.0\" encoding=\"utf-8\"?>\n";
+            string sBaseXml="<?xml version=\"1.0\" encoding=\"utf-8\"?>\n";
             try
             {
                 // Clear drops anything already buffered, so the response holds only the OPML.
                 Response.Clear();
 			    Response.ContentType = "text/xml"; 
 			    Response.ContentEncoding = System.Text.Encoding.UTF8;
-			    Response.Write(x + doc.InnerXml);
+			    Response.Write(sBaseXml + doc.InnerXml);
 			    Response.Flush();
             }
-            catch( Exception zzz)
+            catch( Exception ex)
             {
                 doc=null;
-                throw new Exception("Can't publish OPML. Error: " + zzz.Message);
+                throw new Exception("Can't publish OPML. Error: " + ex.Message);
             }
             doc=null;
             
@@ -320,9 +320,9 @@ namespace PribeVex.Net.RSS
             
             System.Xml.XmlNode rootNode=doc.CreateNode(System.Xml.XmlNodeType.Element,"opml","");
             System.Xml.XmlNode opmlNode;
-            System.Xml.XmlAttribute aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"version","");
-            aa.InnerText=Version;
-            rootNode.Attributes.Append(aa);
+            System.Xml.XmlAttribute attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"version","");
+            attr.InnerText=Version;
+            rootNode.Attributes.Append(attr);
             doc.AppendChild(rootNode);
             
             rootNode=doc.CreateNode(System.Xml.XmlNodeType.Element,"head","");
@@ -415,62 +415,62 @@ namespace PribeVex.Net.RSS
             foreach(OPMLOutline o in col)
             {
                 System.Xml.XmlNode opmlNode=doc.CreateNode(System.Xml.XmlNodeType.Element,"outline","");
-                System.Xml.XmlAttribute aa;
+                System.Xml.XmlAttribute attr;
                 if ( o.Description!="" )
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"description","");
-                    aa.InnerText=o.Description;
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"description","");
+                    attr.InnerText=o.Description;
+                    opmlNode.Attributes.Append(attr);
                 }
                 if ( o.HtmlUrl!="" ) 
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"htmlUrl","");
-                    aa.InnerText=o.HtmlUrl;
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"htmlUrl","");
+                    attr.InnerText=o.HtmlUrl;
+                    opmlNode.Attributes.Append(attr);
                 }
                 if ( o.Language!="" ) 
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"language","");
-                    aa.InnerText=o.Language;
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"language","");
+                    attr.InnerText=o.Language;
+                    opmlNode.Attributes.Append(attr);
                 }
                 if ( o.Text!="" ) 
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"text","");
-                    aa.InnerText=o.Text;
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"text","");
+                    attr.InnerText=o.Text;
+                    opmlNode.Attributes.Append(attr);
                 }
                 if ( o.Title!="" ) 
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"title","");
-                    aa.InnerText=o.Title;
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"title","");
+                    attr.InnerText=o.Title;
+                    opmlNode.Attributes.Append(attr);
                 }
                 // Type defaults to rss, so it is written for every outline unless cleared.
                 if ( o.Type!="" ) 
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"type","");
-                    aa.InnerText=o.Type;
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"type","");
+                    attr.InnerText=o.Type;
+                    opmlNode.Attributes.Append(attr);
                 }
                 if ( o.XmlUrl!="" ) 
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"xmlUrl","");
-                    aa.InnerText=o.XmlUrl;
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"xmlUrl","");
+                    attr.InnerText=o.XmlUrl;
+                    opmlNode.Attributes.Append(attr);
                 }
                 
                 if ( o.IsBreakpoint )
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"isBreakpoint","");
-                    aa.InnerText=o.IsBreakpoint.ToString();
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"isBreakpoint","");
+                    attr.InnerText=o.IsBreakpoint.ToString();
+                    opmlNode.Attributes.Append(attr);
                 }
                 if ( o.IsComment )
                 {
-                    aa=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"isComment","");
-                    aa.InnerText=o.IsComment.ToString();
-                    opmlNode.Attributes.Append(aa);
+                    attr=(System.Xml.XmlAttribute)doc.CreateNode(System.Xml.XmlNodeType.Attribute,"isComment","");
+                    attr.InnerText=o.IsComment.ToString();
+                    opmlNode.Attributes.Append(attr);
                 }
                 
                 // Children are attached before opmlNode joins Node, so each element is complete
@@ -495,10 +495,10 @@ namespace PribeVex.Net.RSS
             {
                 doc.Save(sFileName);
             }
-            catch( Exception exs)
+            catch( Exception ex)
             {
                 doc=null;
-                throw new Exception("Can't save OPML to file. Error : " + exs.Message);
+                throw new Exception("Can't save OPML to file. Error : " + ex.Message);
             }
             doc=null;
         }

@@ -283,17 +283,17 @@ namespace PribeVex.Net.RSS
         n.InnerText = item.Title;
         node.AppendChild(n);
         // An enclosure with the default Length of -1 is written with length "-1".
-        foreach (RSSEnclosure eclosure in item.Enclosure)
+        foreach (RSSEnclosure enclosure in item.Enclosure)
         {
           n = doc.CreateNode(XmlNodeType.Element, "enclosure", "");
           XmlAttribute attr = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "length", "");
-          attr.InnerText = eclosure.Length.ToString();
+          attr.InnerText = enclosure.Length.ToString();
           n.Attributes.Append(attr);
           attr = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "url", "");
-          attr.InnerText = eclosure.URL;
+          attr.InnerText = enclosure.URL;
           n.Attributes.Append(attr);
           attr = (XmlAttribute)doc.CreateNode(XmlNodeType.Attribute, "type", "");
-          attr.InnerText = eclosure.Type;
+          attr.InnerText = enclosure.Type;
           n.Attributes.Append(attr);
           node.AppendChild(n);
         }
@@ -715,14 +715,14 @@ namespace PribeVex.Net.RSS
       XmlDocument doc = PrepareXML();
       // The declaration is written by hand because InnerXml of the document has none. It names
       // utf-8 to match the ContentEncoding set below.
-      string xmlDoc = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n";
+      string sBaseXml = "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n";
 
       try
       {
         Response.Clear();
         Response.ContentType = "text/xml";
         Response.ContentEncoding = System.Text.Encoding.UTF8;
-        Response.Write(xmlDoc + doc.InnerXml);
+        Response.Write(sBaseXml + doc.InnerXml);
         Response.Flush();
       }
       catch (Exception e)

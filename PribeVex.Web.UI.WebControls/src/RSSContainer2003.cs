@@ -655,7 +655,7 @@ namespace PribeVex.Web.UI.WebControls {
 		/// <param name="templateContent"></param>
 		public override void SetTemplateContent(ITemplateEditingFrame editingFrame, String templateName, String templateContent) {
 			if (_templateEditingVerbs != null) {
-				RSSContainer reapeater = (RSSContainer)Component;
+				RSSContainer container = (RSSContainer)Component;
 				ITemplate t = null;
 				// Empty editor content sets the template to null, which removes that section from
 				// the output.
@@ -664,13 +664,13 @@ namespace PribeVex.Web.UI.WebControls {
 				}
 				// Each verb sets exactly one of the three templates.
 				if (_templateEditingVerbs[0] == editingFrame.Verb) {
-					reapeater.HeaderTemplate = t;
+					container.HeaderTemplate = t;
 				}
 				if (_templateEditingVerbs[1] == editingFrame.Verb) {
-					reapeater.ItemTemplate = t;
+					container.ItemTemplate = t;
 				}
 				if (_templateEditingVerbs[2] == editingFrame.Verb) {
-					reapeater.FooterTemplate = t;
+					container.FooterTemplate = t;
 				}
 			}
 		}

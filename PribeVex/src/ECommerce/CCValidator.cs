@@ -118,16 +118,15 @@ namespace PribeVex.ECommerce
 
         protected bool IsJCB15()
         {
-            int first3;
+            int first4;
             if (this.CCNumber.Length != 15)
             {
                 return false;
             }
 
-            // This compares the first four digits, not three as the name suggests.
-            first3 = int.Parse(this.CCNumber.Substring(0, 4));
+            first4 = int.Parse(this.CCNumber.Substring(0, 4));
 
-            if ((first3 == 2131)||(first3== 1800))
+            if ((first4 == 2131)||(first4== 1800))
             {
                 return true;
             }
@@ -141,15 +140,15 @@ namespace PribeVex.ECommerce
 
         public bool IsEnRote()
         {
-            int first3;
+            int first4;
             if (this.CCNumber.Length != 15)
             {
                 return false;
             }
 
-            first3 = int.Parse(this.CCNumber.Substring(0, 4));
+            first4 = int.Parse(this.CCNumber.Substring(0, 4));
 
-            if ((first3 == 2014) || (first3 == 2149))
+            if ((first4 == 2014) || (first4 == 2149))
             {
                 return true;
             }

@@ -450,7 +450,7 @@ namespace PribeVex.Management
 			m_MaxNumberOfProcesses = (uint)moSystem["MaxNumberOfProcesses"];
 			m_MaxProcessMemorySize = (ulong)moSystem["MaxProcessMemorySize"];
 			m_Name = (string)moSystem["Name"];
-			m_NumberOfProcesses = (uint)moSystem["NumberOfProcesses"];;
+			m_NumberOfProcesses = (uint)moSystem["NumberOfProcesses"];
 			m_NumberOfUsers = (uint)moSystem["NumberOfUsers"];
 			m_Organization = (string)moSystem["Organization"];
 			// OSType is unboxed as ushort first, then converted to the enum. Windows NT-family

@@ -22,7 +22,7 @@ namespace PribeVex.Net.Atom
 			}
 			set
 			{
-				List[index] = value; ;
+				List[index] = value;
 			}
 		}
 

@@ -25,9 +25,9 @@ namespace PribeVex.Net.Atom
 		#region Properties
 
 		/// <summary>
-		/// Gets or sets the _id.
+		/// Gets or sets the id.
 		/// </summary>
-		/// <value>The _id.</value>
+		/// <value>The id.</value>
 		public string ID
 		{
 			get

@@ -353,7 +353,7 @@ namespace PribeVex.Net.Atom
 		}
 
 		/// <summary>
-		/// Pablish Atom feed in to the request stream
+		/// Publish Atom feed in to the request stream
 		/// </summary>
 		/// <param name="Response"></param>
 		public void PublishAtom(HttpResponse Response)

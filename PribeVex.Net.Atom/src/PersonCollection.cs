@@ -22,7 +22,7 @@ namespace PribeVex.Net.Atom
 			}
 			set
 			{
-				base.List[index] = value; ;
+				base.List[index] = value;
 			}
 		}
 

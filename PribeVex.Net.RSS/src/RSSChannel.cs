@@ -151,8 +151,7 @@ namespace PribeVex.Net.RSS
 			this.category=new RSSCategoryCollection();
 			// One flag per hour, index 0 to 23, all false. The setter accepts an array of any
 			// length.
-			bool[] b=new bool[24];
-			this.SkipHours=b;
+			this.SkipHours=new bool[24];
 			// Keys are English day names with a capital initial, as DayOfWeek.ToString gives them.
 			// Hashtable keys are case-sensitive, so any other spelling adds a new entry.
 			this.skipdays=new System.Collections.Hashtable();

@@ -3,7 +3,7 @@ using System;
 namespace PribeVex.Net.RSS
 {
   /// <summary>
-  /// Enclosure classAdvanced
+  /// Enclosure class
   /// </summary>
   [Serializable()]
   public class RSSEnclosure

@@ -47,7 +47,7 @@ namespace PribeVex.Web.UI.WebControls {
 		/// <summary>
 		/// Constructor
 		/// </summary>
-		public RSSContainer(){;}
+		public RSSContainer(){}
 
 		#endregion
 

@@ -189,19 +189,21 @@ namespace PribeVex.Net.RSS
                         if ( chNode.Name=="windowRight" ) Head.WindowRight=int.Parse(chNode.InnerText);
                         if ( chNode.Name=="windowTop" ) Head.WindowTop=int.Parse(chNode.InnerText);
                         
-                        // A date with a plus sign is split at it. The left part is parsed as GMT,
-                        // and the right part is read as hhmm and taken off, so +0200 takes off 2
-                        // hours; a minus offset is added. The ISO test (a T at index 10, or a Z)
-                        // comes before the minus test because ISO dates also contain minus signs.
+                        // A date with a plus sign and no T at index 10 is split at it. The left part
+                        // is parsed as GMT, and the right part is read as hhmm and taken off, so
+                        // +0200 takes off 2 hours; a minus offset is added. The ISO test (a T at
+                        // index 10, or a Z) comes before the minus test because ISO dates also
+                        // contain minus signs; an ISO date keeps its Z or offset, so it is read as
+                        // the instant it names.
                         // Text that fails every branch becomes the load time.
                         if ( chNode.Name=="dateCreated")
                         {
                             try 
                             {
-                                if ( chNode.InnerText.IndexOf("+")!=-1)
+                                if ( chNode.InnerText.IndexOf("+")!=-1 && chNode.InnerText.IndexOf("T")!=10)
                                     Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").Subtract(TimeSpan.ParseExact(chNode.InnerText.Split('+')[1].Trim(),"hhmm",null)); //dd MMM yyyy HH:mm:ss z
                                 else if ( chNode.InnerText.IndexOf("T")==10 || chNode.InnerText.IndexOf("Z")!=-1)
-                                    Head.DateCreated=DateTime.Parse(chNode.InnerText.Replace("T"," ").Replace("Z"," ").Trim());
+                                    Head.DateCreated=DateTime.Parse(chNode.InnerText.Replace("T"," ").Trim());
                                 else if ( chNode.InnerText.IndexOf("-")!=-1)
                                     Head.DateCreated=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").Add(TimeSpan.ParseExact(chNode.InnerText.Split('-')[1].Trim(),"hhmm",null));
                                 else
@@ -217,10 +219,10 @@ namespace PribeVex.Net.RSS
                         {
                             try
                             {
-                                if ( chNode.InnerText.IndexOf("+")!=-1)
+                                if ( chNode.InnerText.IndexOf("+")!=-1 && chNode.InnerText.IndexOf("T")!=10)
                                     Head.DateModified=DateTime.Parse(chNode.InnerText.Split('+')[0] + " GMT").Subtract(TimeSpan.ParseExact(chNode.InnerText.Split('+')[1].Trim(),"hhmm",null)); //dd MMM yyyy HH:mm:ss z
                                 else if ( chNode.InnerText.IndexOf("T")==10 || chNode.InnerText.IndexOf("Z")!=-1)
-                                    Head.DateModified=DateTime.Parse(chNode.InnerText.Replace("T"," ").Replace("Z"," ").Trim());
+                                    Head.DateModified=DateTime.Parse(chNode.InnerText.Replace("T"," ").Trim());
                                 else if ( chNode.InnerText.IndexOf("-")!=-1)
                                     Head.DateModified=DateTime.Parse(chNode.InnerText.Split('-')[0] + " GMT").Add(TimeSpan.ParseExact(chNode.InnerText.Split('-')[1].Trim(),"hhmm",null));
                                 else

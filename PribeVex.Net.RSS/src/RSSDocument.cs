@@ -564,14 +564,14 @@ namespace PribeVex.Net.RSS
             {
               try
               {
-                if (node1.InnerText.IndexOf("+") != -1)
+                if (node1.InnerText.IndexOf("+") != -1 && node1.InnerText.IndexOf("T") != 10)
                 {
                   itm.PubDate =
                   DateTime.Parse(node1.InnerText.Split('+')[0] + " GMT").Subtract(TimeSpan.ParseExact(node1.InnerText.Split('+')[1].Trim(), "hhmm", null));
                 }
                 else if (node1.InnerText.IndexOf("T") == 10 || node1.InnerText.IndexOf("Z") != -1)
                 {
-                  itm.PubDate = DateTime.Parse((node1.InnerText.Replace("T", " ").Replace("Z", " ").Trim()));
+                  itm.PubDate = DateTime.Parse((node1.InnerText.Replace("T", " ").Trim()));
                 }
                 else  if (node1.InnerText.IndexOf("-") != -1)
                 {

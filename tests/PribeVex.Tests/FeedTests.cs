@@ -136,10 +136,11 @@ namespace PribeVex.Tests
 		{
 			LoadThreeWays("rss20.xml", () => new RSSDocument(), (d, s) => d.Load(s), (d, s) => d.LoadFile(s), (d, s) => d.LoadXMLString(s), CheckRss20);
 			RSSDocument gmt = new RSSDocument();
-			gmt.LoadXMLString("<rss version=\"2.0\"><channel><pubDate>Tue, 10 Jun 2003 04:00:00 +0530</pubDate>"
-				+ "<item><pubDate>Tue, 10 Jun 2003 04:00:00 GMT</pubDate></item></channel></rss>");
+			gmt.LoadXMLString("<rss version=\"2.0\" xmlns:dc=\"http://purl.org/dc/elements/1.1/\"><channel><pubDate>Tue, 10 Jun 2003 04:00:00 +0530</pubDate>"
+				+ "<item><pubDate>Tue, 10 Jun 2003 04:00:00 GMT</pubDate></item><item><dc:date>2003-06-10T04:00:00+02:00</dc:date></item></channel></rss>");
 			Assert.Equal(DateTime.Parse("Mon, 09 Jun 2003 22:30:00 GMT"), gmt.Channel.PubDate);
 			Assert.Equal(DateTime.Parse("Tue, 10 Jun 2003 04:00:00 GMT"), gmt.Channel.Items[0].PubDate);
+			Assert.Equal(new DateTime(2003, 6, 10, 2, 0, 0), gmt.Channel.Items[1].PubDate.ToUniversalTime());
 		}
 
 		[Fact]
@@ -152,7 +153,7 @@ namespace PribeVex.Tests
 					string.Join("|", rss.Channel.Title, rss.Channel.Description, rss.Channel.Copyright, rss.Channel.Image.URL));
 				Assert.Single(rss.Channel.Items);
 				Assert.Equal("RDF item Ann Writer", rss.Channel.Items[0].Title + " " + rss.Channel.Items[0].Author);
-				Assert.Equal(new DateTime(2002, 9, 7, 10, 11, 12), rss.Channel.Items[0].PubDate);
+				Assert.Equal(new DateTime(2002, 9, 7, 10, 11, 12), rss.Channel.Items[0].PubDate.ToUniversalTime());
 			});
 		}
 
@@ -197,6 +198,9 @@ namespace PribeVex.Tests
 				+ "<dateModified>Thu, 12 Jun 2003 09:30:00 GMT</dateModified></head></opml>");
 			Assert.Equal(DateTime.Parse("Thu, 12 Jun 2003 09:30:00 GMT"), gmt.Head.DateCreated);
 			Assert.Equal(DateTime.Parse("Thu, 12 Jun 2003 09:30:00 GMT"), gmt.Head.DateModified);
+			OPMLDocument iso = new OPMLDocument();
+			iso.LoadXMLString("<opml version=\"1.1\"><head><dateCreated>2003-06-12T09:30:00+01:00</dateCreated></head></opml>");
+			Assert.Equal(new DateTime(2003, 6, 12, 8, 30, 0), iso.Head.DateCreated.ToUniversalTime());
 		}
 
 		[Fact]
